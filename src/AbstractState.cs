@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fabric.Core;
 using UnityEngine.Networking;
 
 /// <summary>

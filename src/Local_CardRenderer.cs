@@ -157,7 +157,7 @@ public class Local_CardRenderer : MonoBehaviour
             Surlign.text = string.Empty;
         }
 
-        if (Card.Color == ColorEnum.None && Card.Type != TypeEnum.Gluon)
+        if (Card.Color == ColorEnum.WHITE && Card.Type != TypeEnum.Gluon)
         {
             Name.color = colorBlack;
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs each fight round as a state machine: Fight picks the first state, Update runs one step per

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.SceneManagement;
 
 public class Player : NetworkBehaviour
 {
@@ -37,6 +36,11 @@ public class Player : NetworkBehaviour
     public void CmdEndTurn()
     {
         Singleton<Server_GameMaster>.Instance.RoundEnd();
+    }
+
+    public void CallCmdEndTurn()
+    {
+        CmdEndTurn();
     }
 
 }

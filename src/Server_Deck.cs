@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fabric.Core;
 
 /// <summary>
 /// Class that is responsable for add, remove and move card in the deck on server

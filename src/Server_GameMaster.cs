@@ -1,6 +1,4 @@
 using UnityEngine;
-using Fabric.Core;
-using Pixelplacement.Patterns;
 using System;
 
 public class Server_GameMaster : Singleton<Server_GameMaster>

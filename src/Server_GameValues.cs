@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Fabric.Core;
 using System;
 
 public class Server_GameValues : NetworkSingleton<Server_GameValues> {

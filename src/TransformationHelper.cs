@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Utils;
 using System;
 
 public class TransformationHelper {
@@ -120,7 +119,7 @@ public class TransformationHelper {
 		{
 			if(  card.Card.Type == TypeEnum.Quark || card.Card.Type == TypeEnum.Antiquark)
 			{
-				if (trf.Boson.Card.Color == ColorEnum.None)
+				if (trf.Boson.Card.Color == ColorEnum.WHITE)
 				{
 					if (!trf.ContainCard(card))
 						sugestionList.Add(card);
@@ -143,7 +142,7 @@ public class TransformationHelper {
 			{
 				if (card.Card.Type == TypeEnum.Quark || card.Card.Type == TypeEnum.Antiquark)
 				{
-					if (trf.Boson.Card.Color == ColorEnum.None && !trf.ContainCard(card))
+					if (trf.Boson.Card.Color == ColorEnum.WHITE && !trf.ContainCard(card))
 						sugestionList.Add(card);
 					if (card.Card.Color == trf.Boson.Card.Color || card.Card.Color == trf.Boson.Card.ColorBis)
 					{
