@@ -62,8 +62,10 @@ public class CardVisualizer : MonoBehaviour {
 			{
 				if(Input.GetKeyDown(KeyCode.Q))
 				{
-					// Unlike the arrow keys, Q and D do not wrap the id.
+					// Q and D wrap the id as the arrow keys do.
 					idToLoad-=1;
+					if(idToLoad <0)
+						idToLoad = 56;
 
 					cr.CardInitialisation(idToLoad, 0);
 					
@@ -74,6 +76,8 @@ public class CardVisualizer : MonoBehaviour {
 				if(Input.GetKeyDown(KeyCode.D))
 				{
 					idToLoad+=1;
+					if(idToLoad >56)
+						idToLoad = 0;
 					
 					cr.CardInitialisation(idToLoad, 0);
 					
