@@ -58,6 +58,8 @@ public class AIBoardView : Player_BoardView
     [ClientRpc]
     public override void RpcReset()
     {
+        // The last game's hand ids are gone from the server's hands.
+        handCardsId.Clear();
         playerSetup.Reset();
     }
 

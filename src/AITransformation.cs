@@ -21,6 +21,8 @@ public class AITransformation {
 
     public Local_CardRenderer[] SelectTransformation()
     {
+        // A search starts from an empty transformation, not from the last turn's cards.
+        transformation.Clear();
         Local_CardRenderer[] gluons = th.FindCards(ref transformation, ref board, ref hand);
 
         Local_CardRenderer[] seconds = null;

@@ -15,8 +15,10 @@ static class Scene
     public static void Start(int index, int seed = 1)
     {
         Engine.Reset();
-        // A fight left running by an earlier test would still listen to the ends of fights.
+        // The game's statics start again as in a new process: no fight listening to the ends of
+        // fights, and card ids from 0.
         typeof(Player_BoardView).GetField("EventEndFight", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(Server_Deck).GetField("cardUniqueId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
         Output = new StringWriter();
         Engine.Output = Output;
         Random.InitState(seed);

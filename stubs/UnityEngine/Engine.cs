@@ -106,14 +106,14 @@ namespace UnityEngine
             Component[] current = components.ToArray();
             foreach (Component c in current)
             {
-                if (!c.started && Live(c) && c.gameObject.createdFrame < frame)
+                if (!c.started && c.gameObject.createdFrame < frame && Live(c))
                 {
                     c.started = true;
                     Call(c, "Start");
                 }
             }
             foreach (Component c in current)
-                if (c.started && Live(c))
+                if (c.started && Method(c.GetType(), "Update") != null && Live(c))
                     Call(c, "Update");
 
             foreach (Routine r in routines.ToArray())
@@ -290,15 +290,21 @@ namespace UnityEngine
                     Call(c, method);
         }
 
-        static void Call(Component c, string method)
+        // Found by name whatever its access, in the type or a base type.
+        static MethodInfo Method(Type type, string name)
         {
-            var key = (c.GetType(), method);
-            if (!methods.TryGetValue(key, out MethodInfo m))
+            if (!methods.TryGetValue((type, name), out MethodInfo m))
             {
-                for (Type t = c.GetType(); m == null && t != typeof(Component); t = t.BaseType)
-                    m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                methods[key] = m;
+                for (Type t = type; m == null && t != typeof(Component); t = t.BaseType)
+                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                methods[(type, name)] = m;
             }
+            return m;
+        }
+
+        static void Call(Component c, string name)
+        {
+            MethodInfo m = Method(c.GetType(), name);
             if (m != null)
                 Guard(() => m.Invoke(c, null));
         }
