@@ -22,7 +22,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = 0.02f;
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Random
@@ -163,7 +162,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color red { get { return new Color(1, 0, 0); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
     }
 
     public struct Vector2
@@ -189,8 +187,6 @@ namespace UnityEngine
             t = Math.Clamp(t, 0, 1);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
-
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion

@@ -30,8 +30,6 @@ namespace UnityEngine.Networking
         /// <summary>A player object of the host's own connection (id 0).</summary>
         public bool isLocalPlayer { get { return NetworkServer.players.TryGetValue(gameObject, out NetworkConnection c) && c.connectionId == 0; } }
 
-        public bool isServer { get { return NetworkServer.active; } }
-
         /// <summary>
         /// Sends an RPC to the clients: in-process, it runs at the start of the next frame, as a
         /// host's own client handles its messages in its next update.
