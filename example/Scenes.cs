@@ -302,7 +302,6 @@ public static class Scenes
     {
         var organiser = Add<Local_BoardOrganisator>(name, parent);
         organiser.transform.position = new Vector3(0, y, 0);
-        organiser.nbLines = 1;
         organiser.maxByLine = 6;
         return organiser;
     }
