@@ -110,10 +110,7 @@ namespace UnityEngine.Networking
             OnClientDisconnect(new NetworkConnection(0));
         }
 
-        public virtual void OnServerAddPlayer(NetworkConnection conn, short playerControllerId)
-        {
-            NetworkServer.AddPlayerForConnection(conn, Instantiate(playerPrefab), playerControllerId);
-        }
+        public virtual void OnServerAddPlayer(NetworkConnection conn, short playerControllerId) { }
 
         public virtual void OnClientDisconnect(NetworkConnection conn) { }
     }

@@ -61,12 +61,11 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original)
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(original, null, map);
+            var clones = new List<Component>();
+            GameObject copy = CopyTree(original, null, map, clones);
             copy.name = original.name + "(Clone)";
-            foreach (Object clone in map.Values)
+            foreach (Component clone in clones)
             {
-                if (!(clone is Component))
-                    continue;
                 for (Type t = clone.GetType(); t != typeof(Object); t = t.BaseType)
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -76,15 +75,14 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Object clone in map.Values)
-                if (clone is Component c)
-                    Engine.Attach(c);
+            foreach (Component clone in clones)
+                Engine.Attach(clone);
             return copy;
         }
 
-        static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
+        static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> map, List<Component> clones)
         {
-            var copy = new GameObject(original.name, original.prefab) { tag = original.tag };
+            var copy = new GameObject(original.name) { tag = original.tag };
             copy.transform.position = original.transform.position;
             copy.transform.rotation = original.transform.rotation;
             copy.transform.localScale = original.transform.localScale;
@@ -97,11 +95,11 @@ namespace UnityEngine
                 clone.gameObject = copy;
                 clone.started = false;
                 copy.components.Add(clone);
+                clones.Add(clone);
                 map[c] = clone;
             }
-            copy.prefab = false;
             foreach (Transform child in original.transform.children)
-                CopyTree(child.gameObject, copy.transform, map);
+                CopyTree(child.gameObject, copy.transform, map, clones);
             return copy;
         }
     }
@@ -115,12 +113,9 @@ namespace UnityEngine
         internal bool keptOnLoad;
         internal int createdFrame;
 
-        public GameObject(string name) : this(name, false) { }
-
-        internal GameObject(string name, bool prefab)
+        public GameObject(string name)
         {
             this.name = name;
-            this.prefab = prefab;
             transform = new RectTransform { gameObject = this };
             Engine.Register(this);
         }
