@@ -30,6 +30,7 @@ public class AITransformation {
         for (int i = 0; i < gluons.Length; i++)
         {
             transformation.Clear();
+            Local_CardRenderer second = null;
             Debug.Log("Firs Card : " + gluons[i].UniqueId);
             // Hand cards go to the start side, and board cards to the arrival side.
             if (hand.Contains(gluons[i].UniqueId))
@@ -44,10 +45,11 @@ public class AITransformation {
                 // and so are cards already chosen.
                 if (seconds[j].Type.text != "Boson" && seconds[j].UniqueId != gluons[i].UniqueId)
                 {
-                    // Drops the previous second-level candidate so only one second card stays in
+                    // Drops the second card added before, if any, so only one second card stays in
                     // the transformation.
-                    if (j > 0)
-                        transformation.RemoveCard(seconds[j - 1]);
+                    if (second != null)
+                        transformation.RemoveCard(second);
+                    second = seconds[j];
                     Debug.Log("Firs Card : " + gluons[i].UniqueId + ", Second Card : " + seconds[j].UniqueId);
                     if (hand.Contains(seconds[j].UniqueId))
                         transformation.AddCardToStart(seconds[j]);

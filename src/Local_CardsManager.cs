@@ -135,9 +135,10 @@ public class Local_CardsManager : Singleton<Local_CardsManager>
         fight.AddFightCard(transformation.cards[0]);
         localHand.RemoveCard(transformation.cards[0].UniqueId);
         localPlayer_boardView.CallCmdMoveToFight(transformation.cards[0].UniqueId,0,true);
-        for(int i = 1;i< transformation.cardTabSize; i++)
+        for(int i = 1;i< transformation.cards.Length; i++)
         {
-            transformation.cards[i].ReBase(0.2f);
+            if (transformation.cards[i] != null)
+                transformation.cards[i].ReBase(0.2f);
         }
 
         transformation.Clear();

@@ -226,9 +226,9 @@ public class Local_TransformationManager : MonoBehaviour
     {
         startTimer = false;
         SetErrorMessage(string.Empty);
-        // Starts at 1 and stops below cardTabSize, so cards[0] and possibly cards[2] keep their
-        // references.
-        for (int i = 1; i < cardTabSize; i++)
+        // Starts at 1, so cards[0] keeps its reference; both arrival slots are emptied, even when
+        // a card taken back left slot 1 empty.
+        for (int i = 1; i < cards.Length; i++)
         {
             cards[i] = null;
         }

@@ -136,9 +136,8 @@ public class Transformation
         if (arrivalCards.Remove(card))
             return;
 
-        // When the slot boson is removed, any boson held in either list is moved into the slot
-        // through AddCardToStart. That sets BosonOnStart to true, whichever list the card came
-        // from.
+        // When the slot boson is removed, any boson held in either list is moved into the slot,
+        // on the side of the list it came from.
         if (this.Boson != null && Boson.UniqueId == card.UniqueId)
         {
             this.Boson = null;
@@ -151,7 +150,7 @@ public class Transformation
             for(int i = 0; i < arrivalCards.Count; i ++)
                 if (arrivalCards[i].Card.Family == FamilyEnum.Boson)
                 {
-                    this.AddCardToStart(arrivalCards[i]);
+                    this.AddCardToArrival(arrivalCards[i]);
                     this.RemoveCard(arrivalCards[i]);
                 }
             return;
@@ -197,8 +196,8 @@ public class Transformation
 		}
         
         // The boson is checked first, so reaching this point means at least two non-boson cards
-        // plus the boson, three cards in all.
-        if (startCount + endCount < 2)
+        // plus the boson, three cards in all; a boson on the start side needs both on arrival.
+        if (startCount + endCount < 2 || (BosonOnStart && endCount < 2))
         {
             SendMessage(ErrorMessages.THREE_CARD);
             return false;

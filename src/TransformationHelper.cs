@@ -176,7 +176,7 @@ public class TransformationHelper {
             Debug.Log("Search on arrival");
             foreach (Local_CardRenderer card in board.GetValues())
 			{
-				if (card.Card.Type != TypeEnum.Gluon && card.Card.Type != TypeEnum.Photon)
+				if (card.Card.Type != TypeEnum.Gluon && card.Card.Type != TypeEnum.Photon && !trf.ContainCard(card) && card != trf.Boson)
 				{
 					trf.AddCardToArrival(card);
 					if (trf.IsTransformationValid())

@@ -71,6 +71,36 @@ public class SoloGameTests
         Scene.Click("Pass");
     }
 
+    // The game scene with no players: the human's hand and the shared board, and the AI's hand,
+    // dealt with these card data ids (card i of each list gets id 10 * list + i).
+    static Local_CardsManager Deal(int[] hand, int[] board, int[] other)
+    {
+        Scene.Start(1);
+        Local_CardsManager manager = Local_CardsManager.Instance;
+        int[][] lists = { hand, board, other };
+        for (int list = 0; list < 3; list++)
+        {
+            for (int i = 0; i < lists[list].Length; i++)
+            {
+                Local_CardRenderer card = Object.Instantiate(global::Cards.Instance.CardRenderer).GetComponent<Local_CardRenderer>();
+                card.CardInitialisation(lists[list][i], 10 * list + i);
+                if (list == 0)
+                    manager.AddCardToHand(card.UniqueId, card);
+                else if (list == 1)
+                    manager.AddCardToBoard(card.UniqueId, card);
+                else
+                    manager.AddCardToOther(card.UniqueId, card);
+            }
+        }
+        Engine.Frame();
+        return manager;
+    }
+
+    static Local_CardRenderer Card(Local_BoardOrganisator organiser, int dataId)
+    {
+        return Cards(organiser).First(c => c.Card.DataId == dataId);
+    }
+
     [Fact]
     public void SoloGameFromTheSoloButtonToTheEndAndANewGame()
     {
@@ -171,6 +201,81 @@ public class SoloGameTests
         Assert.True(manager.localBoard.Contains(second.UniqueId));
         Assert.True(Scene.Get<Image>("NoTurn").enabled);
         Assert.Same(ServerStates.Instance.Fight, Server_GameMaster.Instance.GetCurrentState());
+    }
+
+    // Seed 1 deals the human, who plays first, W+ (48), charm (8) and others in hand, and a gluon
+    // (55) and two tops (14, 16) on the board.
+    [Fact]
+    public void TakingCardsBackKeepsTheTransformationAndTheTurnWorking()
+    {
+        StartSolo(1);
+        Scene.Click("Ready");
+        Assert.True(RunToHumanTurn());
+        Local_CardsManager manager = Local_CardsManager.Instance;
+        Local_TransformationManager transformation = Transformation();
+        Local_CardRenderer w = Card(manager.localHand, 48), charm = Card(manager.localHand, 8);
+        Local_CardRenderer gluon = Card(manager.localBoard, 55), top = Card(manager.localBoard, 14), otherTop = Card(manager.localBoard, 16);
+
+        // The start boson taken back: the gluon left on the arrival side takes its place there.
+        Scene.Click(w.name);
+        Scene.Click(gluon.name);
+        Scene.Click(top.name);
+        Scene.Click(w.name);
+        Scene.Click(charm.name);
+        Assert.Equal(ErrorMessages.GLUON_FAMILY, transformation.errorMessageText.text);
+        Assert.False(transformation.ValidationButton.interactable);
+        Assert.Empty(Engine.Errors);
+        Scene.Click(gluon.name);
+        Scene.Click(top.name);
+
+        // Passing after the first arrival card was taken back ends the turn.
+        Scene.Click(top.name);
+        Scene.Click(otherTop.name);
+        Scene.Click(top.name);
+        Engine.Run(0.3f);
+        Scene.Click("Pass");
+        Assert.NotEqual(transformation.ArrivalAnchor2.transform.position, otherTop.transform.position);
+        Engine.Run(0.3f);
+        Assert.Same(charm, Local_FightManager.Instance.cards[0]);
+        Assert.Equal(new Local_CardRenderer[] { charm, null, null }, transformation.cards);
+        Assert.NotSame(ServerStates.Instance.Round1, Server_GameMaster.Instance.GetCurrentState());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // A board card already in the transformation, in the arrival list or as its boson, is not lit
+    // as the card that completes it.
+    [Fact]
+    public void HintLightsNoCardAlreadyInTheTransformation()
+    {
+        Local_CardsManager manager = Deal(new[] { 52 }, new[] { 50, 0 }, new int[0]);
+        manager.SetPlayerTurn(true);
+        Scene.Click(Card(manager.localHand, 52).name);
+        Scene.Click(Card(manager.localBoard, 50).name);
+        Engine.Run(5.1f);
+        Assert.False(Card(manager.localBoard, 50).GreenHalo.enabled);
+
+        manager = Deal(new[] { 50 }, new[] { 52 }, new int[0]);
+        manager.SetPlayerTurn(true);
+        Scene.Click(Card(manager.localBoard, 52).name);
+        Scene.Click(Card(manager.localHand, 50).name);
+        Engine.Run(5.1f);
+        Assert.False(Card(manager.localBoard, 52).GreenHalo.enabled);
+    }
+
+    // The board holds an electron (no partner), a Z (skipped) and an up and an anti-up of one colour;
+    // the AI holds a Z: Z -> up + anti-up is found whatever order the search meets the board in.
+    [Fact]
+    public void AisSearchGoesOnPastASkippedCandidate()
+    {
+        int[] board = { 36, 50, 0, 18 };
+        foreach (int[] order in board.SelectMany(a => board.Where(b => b != a).SelectMany(b => board.Where(c => c != a && c != b).Select(c => new[] { a, b, c, board.Single(d => d != a && d != b && d != c) }))))
+        {
+            Local_CardsManager manager = Deal(new int[0], order, new[] { 50 });
+            Local_CardRenderer[] found = new AITransformation().SelectTransformation();
+            Assert.NotNull(found);
+            Assert.Equal(new[] { 0, 18, 50 }, found.Select(c => c.Card.DataId).OrderBy(id => id));
+            Assert.Same(manager.otherHand.GetCard(20), found[0]);
+        }
     }
 
     // Each AI turn: the same search run afresh just before it tells whether the AI must play a
