@@ -31,6 +31,11 @@ public class MainMenuManager : MonoBehaviour {
 		AudioManager.Instance.PlayEvent(SoundEvent.MENU_START);
 	}
 
+	// The event is static: a menu left behind must not be called on errors.
+	void OnDestroy () {
+		NetworkManager_Custom.OnError -= ToError;
+	}
+
 	public void OnMoreOnParticles()
 	{
 		Debug.Log(Application.dataPath);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +57,13 @@ public class MenuTests
     public void JoinWithNoHostShowsTheLoadingError()
     {
         Scene.Start(0);
+        // The menu loaded again after training: only the shown menu listens to the errors.
+        Scene.Click("Play");
+        Scene.Click("Training");
+        Scene.Click("Back");
+        Engine.Frame();
+        var listeners = (System.Delegate)typeof(NetworkManager_Custom).GetField("OnError", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(listeners.GetInvocationList());
         Scene.Click("Play");
         Scene.Click("Online");
         Assert.True(Engine.Click("Join"));

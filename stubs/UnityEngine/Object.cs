@@ -146,6 +146,8 @@ namespace UnityEngine
         {
             foreach (GameObject go in Tree().ToList())
             {
+                if (!go.destroyed)
+                    Engine.SendMessage(go, "OnDestroy");
                 go.destroyed = true;
                 foreach (Component c in go.components)
                     c.destroyed = true;
