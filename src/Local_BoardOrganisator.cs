@@ -76,10 +76,9 @@ public class Local_BoardOrganisator : MonoBehaviour
             index++;
             if (index >= maxByLine)
             {
-                // Recentres the next row on the cards not yet placed; currentPosX is still
-                // maxByLine here, so Count minus maxByLine is only the true remainder after the
-                // first row.
-                startX = -((CardRendererlist.Count - currentPosX) * cardSpacement - cardSpacement) / 2;
+                // Recentres the next row on the cards it holds: the cards not yet placed, at most
+                // maxByLine.
+                startX = -(System.Math.Min(CardRendererlist.Count - (currentPosY + 1) * maxByLine, maxByLine) * cardSpacement - cardSpacement) / 2;
 
                 currentPosX = 0;
                 index = 0;

@@ -207,7 +207,11 @@ public class Local_CardRenderer : MonoBehaviour
     {
         Debug.Log("Buffing State of " + Card.Name + " : Attack = " + TempAttack + " + " + att + " = " + (TempAttack + att) + " ; Defense = " + tempsDef + " + " + def + " = " + (tempsDef + def));
         TempAttack += att;
-        TakeDamage(-def);
+        // A defense bonus is added here: TakeDamage counts negative damage as 0.
+        if (def > 0)
+            tempsDef += def;
+        else
+            TakeDamage(-def);
 
         if (att != 0)
         {

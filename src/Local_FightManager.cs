@@ -47,15 +47,14 @@ public class Local_FightManager : Singleton<Local_FightManager>
         // Can't cancel now 
         card.CanBeSelected = false;
 
-        // Only slots 0 and 1 are filled here; a third card while both anchors are occupied
-        // overwrites slot 1 and increments cardsTabSize again.
+        // Slots are filled in order: 0, then 1, then 2 when anchors 0 and 1 are both occupied.
         if (!fightAnchors[0].IsOccupied)
         {
             Debug.Log("Add fight Card " + card.UniqueId + " Position : " + 0);
 
             cards[0] = card;
             cards[0].MoveTo(fightAnchors[0].transform.position,0.2f);
-            // Both slots take the scale of anchor 2, not of their own anchor.
+            // Every slot takes the scale of anchor 2, not of its own anchor.
             cards[0].ScaleTo(fightAnchors[2].transform.localScale, 0.2f);
             cards[0].transform.SetParent(gameObject.transform);
             fightAnchors[0].IsOccupied = true;
@@ -63,13 +62,14 @@ public class Local_FightManager : Singleton<Local_FightManager>
         }
         else
         {
-            Debug.Log("Add fight Card " + card.UniqueId + " Position : " + 1);
+            int slot = fightAnchors[1].IsOccupied ? 2 : 1;
+            Debug.Log("Add fight Card " + card.UniqueId + " Position : " + slot);
 
-            cards[1] = card;
-            cards[1].MoveTo(fightAnchors[1].transform.position, 0.2f);
-            cards[1].ScaleTo(fightAnchors[2].transform.localScale, 0.2f);
-            cards[1].transform.SetParent(gameObject.transform);
-            fightAnchors[1].IsOccupied = true;
+            cards[slot] = card;
+            cards[slot].MoveTo(fightAnchors[slot].transform.position, 0.2f);
+            cards[slot].ScaleTo(fightAnchors[2].transform.localScale, 0.2f);
+            cards[slot].transform.SetParent(gameObject.transform);
+            fightAnchors[slot].IsOccupied = true;
             cardsTabSize++;
         }
 

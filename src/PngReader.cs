@@ -54,7 +54,7 @@ public class PngReader : MonoBehaviour
         if (currentPage == 0)
         {
             previousButton.interactable = false;
-            nextButton.interactable = true;
+            nextButton.interactable = document.Length > 1;
         }
         else if (currentPage == document.Length - 1)
         {
