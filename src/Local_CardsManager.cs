@@ -123,6 +123,8 @@ public class Local_CardsManager : Singleton<Local_CardsManager>
 
         // remove card to hand
         localPlayer_boardView.CallCmdRemoveCardToHand(transformation.cards[0].UniqueId);
+        // The turn is over: no card can be placed until the next one.
+        canClick = false;
         player.CallCmdEndTurn();
     }
 
@@ -143,6 +145,7 @@ public class Local_CardsManager : Singleton<Local_CardsManager>
 
         transformation.Clear();
 
+        canClick = false;
         player.CallCmdEndTurn();
     }
 

@@ -335,6 +335,9 @@ public class SoloGameTests
         Scene.Click(Cards(Local_CardsManager.Instance.localHand)[0].name);
         Scene.Click("Pass");
         Engine.Run(5);
+        // The human played second: during the fight a hand card can't be placed and passed.
+        Scene.Click(Cards(Local_CardsManager.Instance.localHand)[0].name);
+        Assert.False(Scene.Get<Button>("Pass").interactable);
         Local_FightManager fight = Local_FightManager.Instance;
         Assert.All(fight.otherCards.Where(c => c != null), c => Assert.False(c.back.enabled));
         for (int frame = 0; frame < 3000 && Server_GameMaster.Instance.GetCurrentState() == ServerStates.Instance.Fight; frame++)
