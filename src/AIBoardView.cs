@@ -44,7 +44,7 @@ public class AIBoardView : Player_BoardView
     [ClientRpc]
     public override void RpcSetPlayerHealth(int value, bool isStartHealth)
     {
-        playerSetup.CurrentHeatlh = value;
+        playerSetup.CurrentHealth = value;
         if (isStartHealth)
             playerSetup.StartHealth = value;
     }
@@ -52,7 +52,7 @@ public class AIBoardView : Player_BoardView
     [ClientRpc]
     public override void RpcSetOtherHealth(int value)
     {
-        playerSetup.OtherHeatlh = value;
+        playerSetup.OtherHealth = value;
     }
 
     [ClientRpc]

@@ -253,12 +253,12 @@ public class Local_FightManager : Singleton<Local_FightManager>
         //Si online envoyer les résulats aux autres joueurs avant de retirer les cartes
         if (!localMode)
         {
-            Singleton<Local_CardsManager>.Instance.localPlayer_boardView.CmdEndFight(ps.CurrentHeatlh);
+            Singleton<Local_CardsManager>.Instance.localPlayer_boardView.CmdEndFight(ps.CurrentHealth);
         }
 
         if (iaBoardView != null)
         {
-            iaBoardView.CmdEndFight(iaBoardView.playerSetup.CurrentHeatlh);
+            iaBoardView.CmdEndFight(iaBoardView.playerSetup.CurrentHealth);
         }
 
         // When one side has more cards, its card in this round's slot is moved to the slot just
@@ -306,12 +306,12 @@ public class Local_FightManager : Singleton<Local_FightManager>
                 {
                     // The surplus damage returned by TakeDamage goes to the opponent's health, not
                     // the card's.
-                    ps.OtherHeatlh = ps.OtherHeatlh - supDegatOther;
+                    ps.OtherHealth = ps.OtherHealth - supDegatOther;
                 }
 
                 if (isIA)
                 {
-                    iaBoardView.playerSetup.CurrentHeatlh -= supDegatOther;
+                    iaBoardView.playerSetup.CurrentHealth -= supDegatOther;
                 }
 
                 //Charge
@@ -334,12 +334,12 @@ public class Local_FightManager : Singleton<Local_FightManager>
                 //Degats online
                 if (!localMode)
                 {
-                    ps.CurrentHeatlh -= supDegatLocal;
+                    ps.CurrentHealth -= supDegatLocal;
                 }
 
                 if(isIA)
                 {
-                    iaBoardView.playerSetup.OtherHeatlh -= supDegatLocal;
+                    iaBoardView.playerSetup.OtherHealth -= supDegatLocal;
                 }
 
                 //Charge

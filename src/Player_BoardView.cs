@@ -56,7 +56,7 @@ public class Player_BoardView : NetworkBehaviour
         if (isLocalPlayer)
         {
             Singleton<Local_PlayersInfoUI>.Instance.SetPlayerHealth(value);
-            playerSetup.CurrentHeatlh = value;
+            playerSetup.CurrentHealth = value;
             if (isStartHealth)
                 playerSetup.StartHealth = value;
         }
@@ -73,7 +73,7 @@ public class Player_BoardView : NetworkBehaviour
         if (isLocalPlayer)
         {
             Singleton<Local_PlayersInfoUI>.Instance.SetOtherHealth(value);
-            playerSetup.OtherHeatlh = value;
+            playerSetup.OtherHealth = value;
         }
     }
 

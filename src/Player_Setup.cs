@@ -8,8 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Player_Setup : NetworkBehaviour
 {
-    public int CurrentHeatlh { get; set; }
-    public int OtherHeatlh { get; set; }
+    public int CurrentHealth { get; set; }
+    public int OtherHealth { get; set; }
     public int StartHealth { get; set; }
 
     private Player player;
@@ -102,7 +102,7 @@ public class Player_Setup : NetworkBehaviour
 
     public void Reset()
     {
-        CurrentHeatlh = StartHealth;
+        CurrentHealth = StartHealth;
         isReady = false;
         SetStartCanvasVisible(true);
     }

@@ -62,7 +62,7 @@ public class HostGameTests
             {
                 // The other player's client reports the health that the host computes for it too.
                 hostReported = false;
-                otherView.CmdEndFight(host.OtherHeatlh);
+                otherView.CmdEndFight(host.OtherHealth);
             }
             Engine.Frame();
             if (!otherCardSeen && fight.otherCards[0] != null && !fight.otherCards[0].back.enabled)

@@ -353,7 +353,7 @@ public class SoloGameTests
         int ai = values.playerInfo1.playerID == "AI" ? values.playerInfo1.currentHealth : values.playerInfo2.currentHealth;
         Assert.Equal((30, 26), (human, ai));
         Assert.Equal((human, ai), ((int)info.playerHealth.value, (int)info.otherHealth.value));
-        Assert.Equal((human, ai), (setup.CurrentHeatlh, setup.OtherHeatlh));
+        Assert.Equal((human, ai), (setup.CurrentHealth, setup.OtherHealth));
 
         var bars = new Dictionary<int, Sprite> { [21] = info.GreenHealth, [20] = info.OrangeHealth, [11] = info.OrangeHealth, [10] = info.RedHealth };
         foreach (var bar in bars)
