@@ -247,7 +247,7 @@ public static class Scenes
     static void Data()
     {
         var data = Add<Local_CardDataManager>("Data");
-        data.CVSCardFiles = Resources.Load<TextAsset>("Data/Cards");
+        data.CSVCardFiles = Resources.Load<TextAsset>("Data/Cards");
         data.gameObject.AddComponent<ManageAbilities>().CSVCardFiles = Resources.Load<TextAsset>("Data/Abilities");
     }
 

@@ -36,7 +36,7 @@ public class Local_CardDataManager : Singleton<Local_CardDataManager>  {
 
 
 
-    public TextAsset CVSCardFiles;
+    public TextAsset CSVCardFiles;
     Hashtable cardTable;
     float[] handPonderationList;
     float[] boardPonderationList;
@@ -56,7 +56,7 @@ public class Local_CardDataManager : Singleton<Local_CardDataManager>  {
         handDeckSize = 0;
         boardDeckSize = 0;
 
-        string[,] cardDataGrid = CSVReader.SplitCsvGrid(CVSCardFiles.text);
+        string[,] cardDataGrid = CSVReader.SplitCsvGrid(CSVCardFiles.text);
 
         // GetUpperBound(1) is the last row index, so the grid's last row is never read as a card.
         int tailleHab = cardDataGrid.GetUpperBound(1);
