@@ -21,7 +21,7 @@ public class Transformation
     public event TransformationMessage OnTransformationMessage;
 
     public int maxStartCards = 1;
-    public int maxArrrivalCards = 2;
+    public int maxArrivalCards = 2;
 
     public Local_CardRenderer Boson { get; set; }
 
@@ -49,7 +49,7 @@ public class Transformation
         int count = 0;
         if (this.Boson != null && this.BosonOnStart == false)
             count++;
-        return arrivalCards.Count + count >= maxArrrivalCards;
+        return arrivalCards.Count + count >= maxArrivalCards;
     }
 
     public bool ContainCard(Local_CardRenderer card)
@@ -94,7 +94,7 @@ public class Transformation
             return true;
         }
 
-        if (arrivalCards.Count < maxArrrivalCards)
+        if (arrivalCards.Count < maxArrivalCards)
         {
             arrivalCards.Add(card);
             return true;
