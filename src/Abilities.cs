@@ -231,11 +231,11 @@ public abstract class AbstractAbility
 
 	public abstract void OnDefenseHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round);
 
-	public AbstractAbility(string description, string antiescription, int id)
+	public AbstractAbility(string description, string antiDescription, int id)
 	{
 		Id = id;
 		Description = description;
-		AntiDescription = antiescription;
+		AntiDescription = antiDescription;
 	}
 
 	//Accessor
