@@ -94,9 +94,9 @@ public class Ability_Gluon : AbstractAbility
 	/// <summary>
 	/// Gluon has no attack ability; it only ends the animation step.
 	/// </summary>
-	public override void OnAttackHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
+	public override void OnAttackHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
 	{
-		cards.EndOfAnim();
+		card.EndOfAnim();
 	}
 	
 	
@@ -105,25 +105,25 @@ public class Ability_Gluon : AbstractAbility
 	/// is a quark or antiquark whose Color matches this card's Color or ColorBis. round must be a
 	/// valid index into otherCards.
 	/// </summary>
-	public override void OnDefenseHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round)
+	public override void OnDefenseHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round)
 	{
 		Debug.Log("Gluon Ability");
-		if(cards.CanLaunchAbility){
+		if(card.CanLaunchAbility){
 			if(otherCards[round] != null){
 				if(otherCards[round].Card.Type == TypeEnum.Quark || otherCards[round].Card.Type == TypeEnum.Antiquark){
-					if(otherCards[round].Card.Color == cards.Card.Color || otherCards[round].Card.Color == cards.Card.ColorBis){
-						cards.Protection = true;
+					if(otherCards[round].Card.Color == card.Card.Color || otherCards[round].Card.Color == card.Card.ColorBis){
+						card.Protection = true;
 					}else{
-						cards.Protection = false;
+						card.Protection = false;
 					}
 				}else{
-					cards.Protection = false;
+					card.Protection = false;
 				}
 			}else{
-				cards.Protection = false;
+				card.Protection = false;
 			}
 		}else{
-			cards.Protection = false;
+			card.Protection = false;
 		}
 	}
 }
@@ -132,30 +132,30 @@ public class Ability_Higgs : AbstractAbility
 {
 	public Ability_Higgs(int id, string description, string antiDescription) : base(description, antiDescription, id){}
 	
-	public override void OnAttackHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
+	public override void OnAttackHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
 	{
-		cards.EndOfAnim();
+		card.EndOfAnim();
 	}
 	
 	
 	/// <summary>
 	/// Protects only against a Z or W card at the opposing index round.
 	/// </summary>
-	public override void OnDefenseHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round)
+	public override void OnDefenseHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round)
 	{
 		Debug.Log("Higgs Ability");
-		if(cards.CanLaunchAbility){
+		if(card.CanLaunchAbility){
 			if(otherCards[round] != null){
 				if(otherCards[round].Card.Type == TypeEnum.Z || otherCards[round].Card.Type == TypeEnum.W){
-					cards.Protection = true;
+					card.Protection = true;
 				}else{
-					cards.Protection = false;
+					card.Protection = false;
 				}
 			}else{
-				cards.Protection = false;
+				card.Protection = false;
 			}
 		}else{
-			cards.Protection = false;
+			card.Protection = false;
 		}
 	}
 }
@@ -194,30 +194,30 @@ public class Ability_WZ : AbstractAbility
 {
 	public Ability_WZ(int id, string description, string antiDescription) : base(description, antiDescription, id){}
 	
-	public override void OnAttackHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
+	public override void OnAttackHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round, bool isLocalCard)
 	{
-		cards.EndOfAnim();
+		card.EndOfAnim();
 	}
 	
 	
 	/// <summary>
 	/// Counterpart of the Higgs rule: protects only against a Higgs card at index round.
 	/// </summary>
-	public override void OnDefenseHab(ref Local_CardRenderer cards, ref Local_CardRenderer[] otherCards, int round)
+	public override void OnDefenseHab(ref Local_CardRenderer card, ref Local_CardRenderer[] otherCards, int round)
 	{
 		Debug.Log("WZ Ability");
-		if(cards.CanLaunchAbility){
+		if(card.CanLaunchAbility){
 			if(otherCards[round] != null){
 				if(otherCards[round].Card.Type == TypeEnum.Higgs){
-					cards.Protection = true;
+					card.Protection = true;
 				}else{
-					cards.Protection = false;
+					card.Protection = false;
 				}
 			}else{
-				cards.Protection = false;
+				card.Protection = false;
 			}
 		}else{
-			cards.Protection = false;
+			card.Protection = false;
 		}
 	}
 }
