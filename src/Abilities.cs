@@ -71,7 +71,7 @@ public class Ability_F3 : AbstractAbility
 					if(otherCards[i].Card.Type == TypeEnum.Quark || otherCards[i].Card.Type == TypeEnum.Antiquark){
 						// Integer division rounds down. Defense 5 gives a buff of -2 and leaves 3,
 						// while Defense 1 gives 0 and is unchanged.
-						otherCards[i].buffStat(0, -(int)(otherCards[i].Card.Defense/2));
+						otherCards[i].buffStat(0, -(otherCards[i].Card.Defense/2));
 					}
 				}
 			}
