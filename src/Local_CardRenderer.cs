@@ -118,7 +118,7 @@ public class Local_CardRenderer : MonoBehaviour
         }
 
         // Weight depending of the family
-        if ((int)Card.Family <= 2)
+        if (Card.Family <= FamilyEnum.Heavy)
         {
             Weight.color = Color.white;
             Weight.sprite = ResourceBank.LoadWeight((int)Card.Family);
