@@ -7,17 +7,17 @@ public class ResourceBank
     {
         Debug.Log(color + " " + colorBis);
         string path = "Sprites/Colors/";
-        // colorBis 4 means a single colour. With anti the name is negated, so colour 2 becomes
+        // colorBis GRAY means a single colour. With anti the name is negated, so colour 2 becomes
         // "-2".
-        if (colorBis == 4)
+        if (colorBis == (int)ColorEnum.GRAY)
         {
             path += anti ? -color : color;
         }
         else
         {
-            // colorBis 0 selects the shared "1-2-3" sprite. Otherwise the pair is used, so 1 and 3
+            // colorBis WHITE selects the shared "1-2-3" sprite. Otherwise the pair is used, so 1 and 3
             // give "1-3".
-            if (colorBis == 0)
+            if (colorBis == (int)ColorEnum.WHITE)
             {
                 path += "1-2-3";
             }
@@ -43,13 +43,13 @@ public class ResourceBank
         }
         else
         {
-            if (colorBis == 4)
+            if (colorBis == (int)ColorEnum.GRAY)
             {
                 path += color + "";
             }
             else
             {
-                if (colorBis == 0)
+                if (colorBis == (int)ColorEnum.WHITE)
                 {
                     path += "1-2-3";
                 }
