@@ -105,7 +105,7 @@ public class Transformation
 
     public Local_CardRenderer[] ToArray()
     {
-        Local_CardRenderer[] boson = new Local_CardRenderer[3];
+        Local_CardRenderer[] cards = new Local_CardRenderer[3];
 
         // Fixed three-slot layout: the boson comes first when it sits on the start side, otherwise
         // it goes in the middle. This assumes the slots are full: two arrival cards when the boson
@@ -113,17 +113,17 @@ public class Transformation
         // indexing throws.
         if (this.BosonOnStart == true ) 
         {
-            boson[0] = this.Boson;
-            boson[1] = this.arrivalCards[0];
-            boson[2] = this.arrivalCards[1];
+            cards[0] = this.Boson;
+            cards[1] = this.arrivalCards[0];
+            cards[2] = this.arrivalCards[1];
         }
         else
         {
-            boson[0] = this.startCards[0];
-            boson[1] = this.Boson;
-            boson[2] = this.arrivalCards[0];
+            cards[0] = this.startCards[0];
+            cards[1] = this.Boson;
+            cards[2] = this.arrivalCards[0];
         }
-        return boson;
+        return cards;
     }
 
     public void RemoveCard(Local_CardRenderer card)
