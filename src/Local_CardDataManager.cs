@@ -59,13 +59,13 @@ public class Local_CardDataManager : Singleton<Local_CardDataManager>  {
         string[,] cardDataGrid = CSVReader.SplitCsvGrid(CSVCardFiles.text);
 
         // GetUpperBound(1) is the last row index, so the grid's last row is never read as a card.
-        int tailleHab = cardDataGrid.GetUpperBound(1);
-        handPonderationList = new float[tailleHab];
-        boardPonderationList = new float[tailleHab];
+        int cardCount = cardDataGrid.GetUpperBound(1);
+        handPonderationList = new float[cardCount];
+        boardPonderationList = new float[cardCount];
 
         // Row i becomes card data id i in cardTable and weight slot i, whatever the ID column
         // holds.
-        for (int i = 0; i < tailleHab; i++)
+        for (int i = 0; i < cardCount; i++)
         {
             {
                 int dataId = int.Parse(cardDataGrid[ID_ID, i]);
