@@ -11,19 +11,19 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (Singleton<T>.instance == null)
+            if (instance == null)
             {
-                Singleton<T>.instance = (T)FindObjectOfType(typeof(T));
+                instance = (T)FindObjectOfType(typeof(T));
 
                 // Logs only; callers receive null and must handle it.
-                if (Singleton<T>.instance == null)
+                if (instance == null)
                 {
 					Debug.LogError("An instance of " + typeof(T) + " is needed in the scene, but there is none.");
                     
                 }
             }
 
-            return Singleton<T>.instance;
+            return instance;
         }
     }
 }
